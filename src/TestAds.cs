@@ -1,0 +1,80 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class TestAds : MonoBehaviour
+{
+    [SerializeField] private GameObject loadingPanel;
+    [SerializeField] private Text charText;
+    [SerializeField] private string bookId;
+
+    private bool adsLoaded;
+    private bool balanceLoaded;
+
+    [System.Serializable]
+    public class CharInfo
+    {
+        public string name;
+        public int age;
+        public float health;
+    }
+
+    private void Start()
+    {
+        loadingPanel.SetActive(true);
+        LANRIDORCloud.FetchBook(bookId, OnLoad);
+        GBNHZinit.AddOnLoadListener(OnAdsLoad);
+        charText.text = "Загрузка данных..\n";
+    }
+
+    private void OnDestroy()
+    {
+        GBNHZinit.RemoveOnLoadListener(OnAdsLoad);
+    }
+
+    private void OnAdsLoad(bool ok)
+    {
+        charText.text +=  ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
+        adsLoaded = true;
+        if (balanceLoaded)
+        {
+            loadingPanel.SetActive(false);
+        }
+    }
+
+    private void OnLoad(string id, bool succsess)
+    {
+        if (id == bookId)
+        {
+            var chrctrs = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
+            if (chrctrs != null)
+            {
+                charText.text += succsess ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
+                for (int i = 0; i < chrctrs.Length; i++)
+                {
+                    charText.text += i + " - " + chrctrs[i].name + " (" + chrctrs[i].age + ") <color=red>" + chrctrs[i].health + "</color>\n";
+                }
+           }
+           else
+            {
+                charText.text += succsess ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
+            }
+            balanceLoaded = true;
+            if (adsLoaded)
+            {
+                loadingPanel.SetActive(false);
+            }
+        }
+    }
+
+    public void Restart()
+    {
+        loadingPanel.SetActive(true);
+        SceneManager.LoadScene(0);
+    }
+
+    public void Reward()
+    {
+        charText.text = "Reward\n";
+    }
+}
