@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Item
+{
+    public ItemType itemType;
+    public Sprite inventoryItemSprite;
+    public ItemType bullettype;
+}

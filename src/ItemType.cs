@@ -1,0 +1,11 @@
+public enum ItemType
+{
+    Fists,
+    Axe,
+    Pistol,
+    Bullets,
+    Bow,
+    Arrows,
+    FishingPole,
+    Fish
+}

@@ -1,0 +1,6 @@
+public enum RecipeList
+{
+    Hands,
+    Workbench,
+    Campfire
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class VehicleAirplane : MonoBehaviour
+{
+    public bool inCar;
+
+    public void SetInCarFalse()
+    {
+        inCar = false;
+    }
+}

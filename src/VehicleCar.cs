@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class VehicleCar : MonoBehaviour
+{
+    public bool inCar;
+
+    public void SetInCarFalse()
+    {
+        inCar = false;
+    }
+}

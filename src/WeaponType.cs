@@ -1,0 +1,8 @@
+public enum WeaponType
+{
+    Gun,
+    Melee,
+    Bow,
+    FishingRod,
+    Grenade
+}
