@@ -23,7 +23,7 @@ public class GameScene
     }
 
     // Sets a private [SerializeField] field, as the inspector does.
-    public static void SetField(object target, string field, object value)
+    static void SetField(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
     }

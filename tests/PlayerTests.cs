@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -69,6 +71,13 @@ public class PlayerTests
         Assert.False(AdsCounter.Instance.counters.ContainsKey("hurt"));
         data.ChangeHealth(-1, reason: "enemy");
         Assert.Equal(1, AdsCounter.Instance.counters["hurt"]);
+        AdsCounter.Instance.showEvery = 2;
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        data.ChangeHealth(-1, reason: "enemy");
+        Console.SetOut(console);
+        Assert.Contains("no interstitial shown", output.ToString());
     }
 
     [Fact]
