@@ -96,8 +96,9 @@ public class GameScene
         Weapon bow = AddWeapon(scene.weapons, ItemType.Bow, WeaponType.Bow, 0);
         bow.bulletsInMag = bow.bulletsMagSize = 1;
         bow.arrowPlace = Child("ArrowPlace", bow.transform).transform;
-        bow.arrowPrefab = new GameObject("ArrowPrefab");
-        ((GameObject)bow.arrowPrefab).AddComponent<Arrow>();
+        GameObject arrowPrefab = new GameObject("ArrowPrefab");
+        arrowPrefab.AddComponent<Arrow>();
+        Resources.assets["Prefabs/ArrowPrefab"] = arrowPrefab;
         Weapon rod = AddWeapon(scene.weapons, ItemType.FishingPole, WeaponType.FishingRod, 0);
         rod.fishing = Add<Fishing>("RodTip", new Vector3(0.3f, 0.5f, 1), rod.transform);
         rod.fishing.tipCollider = rod.fishing.gameObject.AddComponent<SphereCollider>();

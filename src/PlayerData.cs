@@ -370,7 +370,10 @@ public class PlayerData : MonoBehaviour
     public void UpdateWater()
     {
         waterCurrent = Mathf.Clamp(waterCurrent, 0, waterMax);
-        barWater.SetCurrent((int)waterCurrent);
+        if (barWater != null)
+        {
+            barWater.SetCurrent((int)waterCurrent);
+        }
     }
 
     public void TestChangeHealth(float amount)
@@ -387,7 +390,7 @@ public class PlayerData : MonoBehaviour
     {
         lastHit = Time.time;
         lasthitReason = reason;
-        healthCurrent += amount * Mathf.Max(0, 1 - cc.GetFullResistance());
+        healthCurrent += amount < 0 ? amount * Mathf.Max(0, 1 - cc.GetFullResistance()) : amount;
         if (amount < 0)
         {
             redEffectAnimator.SetFloat("Health", healthCurrent / healthMax);

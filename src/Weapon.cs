@@ -88,7 +88,7 @@ public class Weapon : MonoBehaviour
             {
                 if (arrowPrefab == null)
                 {
-                    arrowPrefab = Resources.Load("Prefabs/ArrowPrefab.prefab");
+                    arrowPrefab = Resources.Load("Prefabs/ArrowPrefab");
                 }
             }
 
@@ -135,7 +135,7 @@ public class Weapon : MonoBehaviour
     private IEnumerator FireAction()
     {
         //если это огнестрельное
-        if (bulletsInMag > 0 && weaponType == WeaponType.Gun)
+        if (!isBot && bulletsInMag > 0 && weaponType == WeaponType.Gun)
         {
             canFire = false;
 

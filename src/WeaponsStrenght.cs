@@ -42,6 +42,7 @@ public class WeaponsStrenght : MonoBehaviour
                 {
                     flag = true;
                     t = 1f;
+                    itcurrent = GameController.Instance.weaponController.currentWeaponType;
                 }
             }
         }
@@ -69,7 +70,7 @@ public class WeaponsStrenght : MonoBehaviour
     private ItemType itcurrent;
     private void BreakWeapon(ItemType it)
     {
-        Weapon weapon = WeaponController.Instance.GetCurrentWeapon();
+        Weapon weapon = System.Array.Find(WeaponController.Instance.weapons, w => w.itemType == it);
 
         weapon.Durability = weapon.DurabilityMax;
         GameController.Instance.Equip(ItemType.Fists);
@@ -85,7 +86,7 @@ public class WeaponsStrenght : MonoBehaviour
         {
             t -= Time.deltaTime;
             if (t < 0)
-            BreakWeapon(GameController.Instance.weaponController.currentWeaponType);
+            BreakWeapon(itcurrent);
         }
     }
 }

@@ -23,6 +23,11 @@ public class PlayerTests
         Assert.Equal(97, data.oxygenCurrent, 0.01f);
         Assert.Equal(0.24f, data.barFulness.GetComponent<Image>().fillAmount, 0.001f);
         Assert.Contains(data.hungryText, scene.journal.text.text);
+
+        data.barWater = null;
+        data.cc.clothResistances = new[] { 0.5f };
+        Engine.Frame();
+        Assert.Equal("50%", data.ArmorStats.text);
     }
 
     [Fact]
@@ -63,10 +68,10 @@ public class PlayerTests
         Assert.Equal(0.85f, data.redEffectAnimator.GetFloat("Health"), 0.001f);
 
         data.TestChangeHealth(10);
-        Assert.Equal(92.5f, data.healthCurrent, 0.001f);
+        Assert.Equal(95, data.healthCurrent, 0.001f);
         data.TestChangeFulness(-100);
         Assert.Equal(0, data.fulnessCurrent);
-        Assert.Equal(17.5f, data.healthCurrent, 0.001f);
+        Assert.Equal(20, data.healthCurrent, 0.001f);
 
         Assert.False(AdsCounter.Instance.counters.ContainsKey("hurt"));
         data.ChangeHealth(-1, reason: "enemy");
@@ -126,6 +131,7 @@ public class PlayerTests
         hunter.weapon.DamageCoaf = 1;
         hunter.weapon.shootDelay = 1;
         hunter.weapon.attackDistance = 20;
+        hunter.weapon.bulletsInMag = 1;
 
         Engine.Run(0.5f);
         Assert.Equal(100, scene.playerData.healthCurrent);
@@ -133,6 +139,7 @@ public class PlayerTests
         hunter.transform.position = new Vector3(0, 1, -10);
         Engine.Run(0.5f);
         Assert.InRange(scene.playerData.healthCurrent, 85, 88);
+        Assert.Equal(1, hunter.weapon.bulletsInMag);
         Assert.Equal(1, AdsCounter.Instance.counters["hurt"]);
     }
 }

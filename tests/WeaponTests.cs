@@ -119,10 +119,12 @@ public class WeaponTests
         Engine.Run(0.1f);
         Assert.Equal("00.00%", scene.strenght.screenItem.PercentText.text);
         Assert.Equal(0, scene.strenght.screenItem.FillArea.fillAmount);
+        GameController.Instance.Equip(ItemType.Pistol);
         Engine.Run(1);
 
         Assert.Equal(ItemType.Fists, scene.weapons.currentWeaponType);
         Assert.Equal(0, scene.backpack.items[ItemType.Axe]);
+        Assert.Equal(1, scene.backpack.items[ItemType.Pistol]);
         Assert.Contains("Axe is broken", scene.journal.text.text);
         Assert.Equal(20, scene.weapons.weapons[1].Durability);
         WeaponsStrenght.Instance.Breaking(5);

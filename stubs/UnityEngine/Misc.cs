@@ -83,12 +83,16 @@ namespace UnityEngine
         }
     }
 
+    // The host puts the assets of the Resources folders here, by their path without the extension.
     public static class Resources
     {
-        // There are no resources here.
+        public static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
         public static Object Load(string path)
         {
-            return null;
+            Object asset;
+            assets.TryGetValue(path, out asset);
+            return asset;
         }
     }
 
