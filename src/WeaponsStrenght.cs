@@ -15,10 +15,7 @@ public class WeaponsStrenght : MonoBehaviour
         {
             if (_instance == null)
             {
-                if (_instance == null)
-                {
-                    _instance = FindObjectOfType<WeaponsStrenght>();
-                }
+                _instance = FindObjectOfType<WeaponsStrenght>();
             }
             return _instance;
         }
@@ -32,7 +29,7 @@ public class WeaponsStrenght : MonoBehaviour
 
     public void Breaking(float damage)
     {
-        if (!flag)
+        if (!isBreaking)
         {
             if (GameController.Instance.weaponController.currentWeaponType != ItemType.Fists)
             {
@@ -40,9 +37,9 @@ public class WeaponsStrenght : MonoBehaviour
                 weapon.Durability -= damage;
                 if (weapon.Durability <= 0)
                 {
-                    flag = true;
-                    t = 1f;
-                    itcurrent = GameController.Instance.weaponController.currentWeaponType;
+                    isBreaking = true;
+                    breakTimer = 1f;
+                    brokenItem = GameController.Instance.weaponController.currentWeaponType;
                 }
             }
         }
@@ -65,9 +62,9 @@ public class WeaponsStrenght : MonoBehaviour
         }
     }
 
-    private bool flag = false;
-    private float t;
-    private ItemType itcurrent;
+    private bool isBreaking = false;
+    private float breakTimer;
+    private ItemType brokenItem;
     private void BreakWeapon(ItemType it)
     {
         Weapon weapon = System.Array.Find(WeaponController.Instance.weapons, w => w.itemType == it);
@@ -76,17 +73,17 @@ public class WeaponsStrenght : MonoBehaviour
         GameController.Instance.Equip(ItemType.Fists);
         GameController.Instance.ConsumeItem(it);
         LootJournal.Instance.AddText(it.ToString() + " is broken", ItemsSetup.Instance.itemsDictionary[it].inventoryItemSprite);
-        flag = false;
+        isBreaking = false;
     }
 
     public void Update()
     {
         UpdateScreenImage();
-        if (flag)
+        if (isBreaking)
         {
-            t -= Time.deltaTime;
-            if (t < 0)
-            BreakWeapon(itcurrent);
+            breakTimer -= Time.deltaTime;
+            if (breakTimer < 0)
+            BreakWeapon(brokenItem);
         }
     }
 }
