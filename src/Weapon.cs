@@ -64,7 +64,7 @@ public class Weapon : MonoBehaviour
     public float weaponGranade_rotation;
 
     private Rigidbody playerRbody;
-    private WeaponController wp;
+    private WeaponController weaponController;
     private PlayerController playerController;
 
     //флаер
@@ -75,13 +75,13 @@ public class Weapon : MonoBehaviour
     {
         damage = baseDamage * DamageCoaf;
         sound = GetComponent<AudioSource>();
-        wp = GetComponentInParent<WeaponController>();
+        weaponController = GetComponentInParent<WeaponController>();
 
         if (!isBot)
         {
-            if (wp != null)
+            if (weaponController != null)
             {
-                playerController = wp.GetComponent<PlayerController>();
+                playerController = weaponController.GetComponent<PlayerController>();
             }
 
             if (weaponType == WeaponType.Bow)
@@ -112,8 +112,8 @@ public class Weapon : MonoBehaviour
                 animator.SetTrigger("ChangeWeapon");
                 animator.SetFloat("Pose", (int)animationType);
 
-                wp.cameraAnimator.SetTrigger("ChangeWeapon");
-                wp.cameraAnimator.SetFloat("Pose", (int)animationType);
+                weaponController.cameraAnimator.SetTrigger("ChangeWeapon");
+                weaponController.cameraAnimator.SetFloat("Pose", (int)animationType);
             }
         }
         else
@@ -207,8 +207,8 @@ public class Weapon : MonoBehaviour
                 }
                 if (animator != null)
                 {
-                    wp.cameraAnimator.SetTrigger("Attack");
-                    wp.cameraAnimator.SetFloat("Pose", (int)animationType + 1);
+                    weaponController.cameraAnimator.SetTrigger("Attack");
+                    weaponController.cameraAnimator.SetFloat("Pose", (int)animationType + 1);
 
                     animator.SetTrigger("Attack");
                     animator.SetFloat("Pose", (int)animationType+1);
@@ -241,8 +241,8 @@ public class Weapon : MonoBehaviour
 
                 if (animator != null)
                 {
-                    wp.cameraAnimator.SetTrigger("Attack");
-                    wp.cameraAnimator.SetFloat("Pose", (int)animationType);
+                    weaponController.cameraAnimator.SetTrigger("Attack");
+                    weaponController.cameraAnimator.SetFloat("Pose", (int)animationType);
                     animator.SetTrigger("Attack");
                     animator.SetFloat("Pose", (int)animationType);
                 }
@@ -267,8 +267,8 @@ public class Weapon : MonoBehaviour
                 }
                 if (animator != null)
                 {
-                    wp.cameraAnimator.SetTrigger("Attack");
-                    wp.cameraAnimator.SetFloat("Pose", (int)animationType + 1);
+                    weaponController.cameraAnimator.SetTrigger("Attack");
+                    weaponController.cameraAnimator.SetFloat("Pose", (int)animationType + 1);
                     animator.SetTrigger("Attack");
                     animator.SetFloat("Pose", (int)animationType + 1);
                 }
@@ -285,8 +285,8 @@ public class Weapon : MonoBehaviour
                 }
                 if (animator != null)
                 {
-                    wp.cameraAnimator.SetTrigger("Attack");
-                    wp.cameraAnimator.SetFloat("Pose", (int)animationType);
+                    weaponController.cameraAnimator.SetTrigger("Attack");
+                    weaponController.cameraAnimator.SetFloat("Pose", (int)animationType);
                     animator.SetTrigger("Attack");
                     animator.SetFloat("Pose", (int)animationType);
                 }
@@ -387,22 +387,22 @@ public class Weapon : MonoBehaviour
                     if (swingTimer > 0)
                     {
                         swingTimer -= Time.deltaTime;
-                        if (!wp.isAttacking)
+                        if (!weaponController.isAttacking)
                         {
                             if (!swingDone)
                             {
-                                wp.isAttacking = true;
+                                weaponController.isAttacking = true;
                             }
                         }
                     }
                         // in case swingTimer is lower than 0, finish the melee swing and let the player fire again
                     else
                     {
-                        if (wp.isAttacking)
+                        if (weaponController.isAttacking)
                         {
-                            wp.isAttacking = false;
+                            weaponController.isAttacking = false;
                             swingDone = true;
-                            wp.meleeTrigger.enabled = false;                            
+                            weaponController.meleeTrigger.enabled = false;                            
                         }
                     }
                 }
@@ -451,8 +451,8 @@ public class Weapon : MonoBehaviour
                         }
                     }
                     
-                    Vector3 playerLookingPosition = playerLastPosition - player.position;
-                    if (playerLookingPosition.sqrMagnitude > 0.1f)
+                    Vector3 playerMovement = playerLastPosition - player.position;
+                    if (playerMovement.sqrMagnitude > 0.1f)
                     {
                         fishIsCaught = false;
                         fishTimer = 0f;
@@ -493,8 +493,8 @@ public class Weapon : MonoBehaviour
         {
             if (flareLifeTime > 0)
                 flareLifeTime--;
-            else if (wp.fireFlare.activeSelf)
-                wp.fireFlare.SetActive(false);
+            else if (weaponController.fireFlare.activeSelf)
+                weaponController.fireFlare.SetActive(false);
         }
     }
 
@@ -530,9 +530,9 @@ public class Weapon : MonoBehaviour
                     else if (isFlare)
                     {
                         flareLifeTime = 10;
-                        if (!wp.fireFlare.activeSelf)
-                            wp.fireFlare.SetActive(true);
-                        wp.fireFlare.transform.position = hit.point;
+                        if (!weaponController.fireFlare.activeSelf)
+                            weaponController.fireFlare.SetActive(true);
+                        weaponController.fireFlare.transform.position = hit.point;
                     }
                 }
                 else
@@ -545,9 +545,9 @@ public class Weapon : MonoBehaviour
                     else if (isFlare)
                     {
                         flareLifeTime = 10;
-                        if (!wp.fireFlare.activeSelf)
-                            wp.fireFlare.SetActive(true);
-                        wp.fireFlare.transform.position = hit.point;
+                        if (!weaponController.fireFlare.activeSelf)
+                            weaponController.fireFlare.SetActive(true);
+                        weaponController.fireFlare.transform.position = hit.point;
                     }
                 }
             }
@@ -557,14 +557,14 @@ public class Weapon : MonoBehaviour
         {
             if (animator != null)
             {
-                wp.cameraAnimator.SetTrigger("Attack");
-                wp.cameraAnimator.SetFloat("Pose", (int)animationType);
+                weaponController.cameraAnimator.SetTrigger("Attack");
+                weaponController.cameraAnimator.SetFloat("Pose", (int)animationType);
 
                 animator.SetTrigger("Attack");
                 animator.SetFloat("Pose", (int)animationType);
             }
 
-            wp.meleeTrigger.enabled = true;
+            weaponController.meleeTrigger.enabled = true;
             swingTimer = swingTime;
             swingDone = false;
         }
