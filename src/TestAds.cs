@@ -46,13 +46,13 @@ public class TestAds : MonoBehaviour
     {
         if (id == bookId)
         {
-            var chrctrs = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
-            if (chrctrs != null)
+            var characters = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
+            if (characters != null)
             {
                 charText.text += succsess ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
-                for (int i = 0; i < chrctrs.Length; i++)
+                for (int i = 0; i < characters.Length; i++)
                 {
-                    charText.text += i + " - " + chrctrs[i].name + " (" + chrctrs[i].age + ") <color=red>" + chrctrs[i].health + "</color>\n";
+                    charText.text += i + " - " + characters[i].name + " (" + characters[i].age + ") <color=red>" + characters[i].health + "</color>\n";
                 }
            }
            else
