@@ -146,13 +146,11 @@ public class PlayerData : MonoBehaviour
     public float warmcurrent;
     public float _WarmRegenPerSecond;
 
-    private float WarmRegenStore;
     private float WarmRegenModifier
     {
         get
         {
-            WarmRegenStore = WarmRegenPerSecond * Time.fixedDeltaTime;
-            return WarmRegenStore;
+            return WarmRegenPerSecond * Time.fixedDeltaTime;
         }
     }
 
